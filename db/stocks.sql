@@ -58,21 +58,22 @@ BEGIN
 	SELECT s.* FROM Stocks s WHERE s.Ticker = Ticker;
 END//
 
--- The order takes the stock's current price; an unlisted ticker leaves the price NULL, which
--- the table refuses. Returns the new TxID.
-CREATE OR REPLACE FUNCTION Tx_AddBuyOrder(AccountID int, Ticker varchar(12), Shares int) RETURNS int MODIFIES SQL DATA
+-- Places an order of the given type at the stock's current price; an unlisted ticker leaves
+-- the price NULL, which the table refuses. Returns the new TxID.
+CREATE OR REPLACE FUNCTION Tx_AddOrder(AccountID int, Ticker varchar(12), Shares int, TxTypeID int) RETURNS int MODIFIES SQL DATA
 BEGIN
 	INSERT INTO Transactions (AccountID, Ticker, Shares, Price, TxTypeID, TxDate)
-		VALUES (AccountID, Ticker, Shares, (SELECT s.Price FROM Stocks s WHERE s.Ticker = Ticker), 1, NOW());
+		VALUES (AccountID, Ticker, Shares, (SELECT s.Price FROM Stocks s WHERE s.Ticker = Ticker), TxTypeID, NOW());
 	RETURN LAST_INSERT_ID();
 END//
 
+-- Pending_Buy (1).
+CREATE OR REPLACE FUNCTION Tx_AddBuyOrder(AccountID int, Ticker varchar(12), Shares int) RETURNS int MODIFIES SQL DATA
+	RETURN Tx_AddOrder(AccountID, Ticker, Shares, 1)//
+
+-- Pending_Sell (2).
 CREATE OR REPLACE FUNCTION Tx_AddSellOrder(AccountID int, Ticker varchar(12), Shares int) RETURNS int MODIFIES SQL DATA
-BEGIN
-	INSERT INTO Transactions (AccountID, Ticker, Shares, Price, TxTypeID, TxDate)
-		VALUES (AccountID, Ticker, Shares, (SELECT s.Price FROM Stocks s WHERE s.Ticker = Ticker), 2, NOW());
-	RETURN LAST_INSERT_ID();
-END//
+	RETURN Tx_AddOrder(AccountID, Ticker, Shares, 2)//
 
 CREATE OR REPLACE PROCEDURE Tx_GetByID(TxID int)
 BEGIN
