@@ -77,7 +77,7 @@ namespace FMStocks_DB
 				// Votes to abort before the error is reported, so a failure never leaves a commit
 				// vote behind.
 				Microsoft.VisualBasic.CompilerServices.NewLateBinding.LateCall(RuntimeHelpers.GetObjectValue(CodeArchitects.VB6Library.VB6MtsMethods.GetObjectContext()), null, "SetAbort", new object[0], null, null, null, true);
-				string p_source = "FMStocks_DB.Ticker";
+				string p_source = m_modName;
 				// The method text includes the argument. For example, "VerifySymbol(MSFT)".
 				string p_source_method = "VerifySymbol(" + Ticker + ")";
 				string p_message = "";
@@ -120,7 +120,7 @@ namespace FMStocks_DB
 				f_returnvalue = 0m;
 				
 				Microsoft.VisualBasic.CompilerServices.NewLateBinding.LateCall(RuntimeHelpers.GetObjectValue(CodeArchitects.VB6Library.VB6MtsMethods.GetObjectContext()), null, "SetAbort", new object[0], null, null, null, true);
-				string p_source = "FMStocks_DB.Ticker";
+				string p_source = m_modName;
 				string p_source_method = "GetPrice(" + Ticker + ")";
 				string p_message = "";
 				int p_error_number = 0;
@@ -156,7 +156,7 @@ namespace FMStocks_DB
 			{
 				Microsoft.VisualBasic.CompilerServices.ProjectData.SetProjectError(ex);
 				Microsoft.VisualBasic.CompilerServices.NewLateBinding.LateCall(RuntimeHelpers.GetObjectValue(CodeArchitects.VB6Library.VB6MtsMethods.GetObjectContext()), null, "SetAbort", new object[0], null, null, null, true);
-				string p_source = "FMStocks_DB.Ticker";
+				string p_source = m_modName;
 				string p_source_method = "ListByTicker(" + Ticker + ")";
 				string p_message = "";
 				int p_error_number = 0;
@@ -186,7 +186,7 @@ namespace FMStocks_DB
 			{
 				Microsoft.VisualBasic.CompilerServices.ProjectData.SetProjectError(ex);
 				Microsoft.VisualBasic.CompilerServices.NewLateBinding.LateCall(RuntimeHelpers.GetObjectValue(CodeArchitects.VB6Library.VB6MtsMethods.GetObjectContext()), null, "SetAbort", new object[0], null, null, null, true);
-				string p_source = "FMStocks_DB.Ticker";
+				string p_source = m_modName;
 				string p_source_method = "ListByCompany(" + Company + ")";
 				string p_message = "";
 				int p_error_number = 0;
@@ -214,7 +214,7 @@ namespace FMStocks_DB
 			{
 				Microsoft.VisualBasic.CompilerServices.ProjectData.SetProjectError(ex);
 				Microsoft.VisualBasic.CompilerServices.NewLateBinding.LateCall(RuntimeHelpers.GetObjectValue(CodeArchitects.VB6Library.VB6MtsMethods.GetObjectContext()), null, "SetAbort", new object[0], null, null, null, true);
-				string p_source = "FMStocks_DB.Ticker";
+				string p_source = m_modName;
 				string p_source_method = "GetFundamentals(" + Ticker + ")";
 				string p_message = "";
 				int p_error_number = 0;

@@ -59,7 +59,7 @@ namespace FMStocks_DB
 			{
 				Microsoft.VisualBasic.CompilerServices.ProjectData.SetProjectError(ex);
 				Microsoft.VisualBasic.CompilerServices.NewLateBinding.LateCall(RuntimeHelpers.GetObjectValue(CodeArchitects.VB6Library.VB6MtsMethods.GetObjectContext()), null, "SetAbort", new object[0], null, null, null, true);
-				string p_source = "FMStocks_DB.Tx";
+				string p_source = m_modName;
 				string p_source_method = "GetByID(" + Conversions.ToString(TxID) + ")";
 				string p_message = "";
 				int p_error_number = 0;
@@ -95,7 +95,7 @@ namespace FMStocks_DB
 			{
 				Microsoft.VisualBasic.CompilerServices.ProjectData.SetProjectError(ex);
 				Microsoft.VisualBasic.CompilerServices.NewLateBinding.LateCall(RuntimeHelpers.GetObjectValue(CodeArchitects.VB6Library.VB6MtsMethods.GetObjectContext()), null, "SetAbort", new object[0], null, null, null, true);
-				string p_source = "FMStocks_DB.Tx";
+				string p_source = m_modName;
 				// For example, AddSellOrder(12,MSFT,100) is the method text that gets reported.
 				string p_source_method = string.Concat(new string[]
 				{
@@ -136,7 +136,7 @@ namespace FMStocks_DB
 			{
 				Microsoft.VisualBasic.CompilerServices.ProjectData.SetProjectError(ex);
 				Microsoft.VisualBasic.CompilerServices.NewLateBinding.LateCall(RuntimeHelpers.GetObjectValue(CodeArchitects.VB6Library.VB6MtsMethods.GetObjectContext()), null, "SetAbort", new object[0], null, null, null, true);
-				string p_source = "FMStocks_DB.Tx";
+				string p_source = m_modName;
 				string p_source_method = string.Concat(new string[]
 				{
 					"AddBuyOrder(",

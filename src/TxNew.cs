@@ -55,7 +55,7 @@ namespace FMStocks_DB
 			{
 				Microsoft.VisualBasic.CompilerServices.ProjectData.SetProjectError(ex);
 				Microsoft.VisualBasic.CompilerServices.NewLateBinding.LateCall(RuntimeHelpers.GetObjectValue(CodeArchitects.VB6Library.VB6MtsMethods.GetObjectContext()), null, "SetAbort", new object[0], null, null, null, true);
-				string p_source = "FMStocks_DB.TxNew";
+				string p_source = m_modName;
 				string p_source_method = string.Concat(new string[]
 				{
 					"SetTxType(",

@@ -38,7 +38,7 @@ namespace FMStocks_DB
 			catch (Exception ex)
 			{
 				Microsoft.VisualBasic.CompilerServices.ProjectData.SetProjectError(ex);
-				string p_source = "FMStocks_DB.Version";
+				string p_source = m_modName;
 				string p_source_method = "ConnectionString()";
 				string p_message = "";
 				int p_error_number = 0;
