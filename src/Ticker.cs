@@ -142,13 +142,9 @@ namespace FMStocks_DB
 			ADODB.Recordset f_returnvalue = null;
 			try
 			{
-				object p_return_value = null;
 				object p = CodeArchitects.VB6Library.VB6Methods.Array6(RuntimeHelpers.GetObjectValue(Helpers.mp("@Ticker", ADODB.DataTypeEnum.adVarChar, 12, Ticker)));
 				string p_message = "";
-				p_return_value = this.m_dbh.RunSPReturnRS("Ticker_ListByTicker", ref p, ref p_message);
-				// The cast only happens for a non-null result. A non-recordset object would throw
-				// here, which leads to SetAbort.
-				f_returnvalue = ((p_return_value != null) ? ((ADODB.Recordset)p_return_value) : null);
+				f_returnvalue = this.m_dbh.RunSPReturnRS("Ticker_ListByTicker", ref p, ref p_message);
 
 				Microsoft.VisualBasic.CompilerServices.NewLateBinding.LateCall(RuntimeHelpers.GetObjectValue(CodeArchitects.VB6Library.VB6MtsMethods.GetObjectContext()), null, "SetComplete", new object[0], null, null, null, true);
 			}
@@ -174,12 +170,10 @@ namespace FMStocks_DB
 			ADODB.Recordset f_returnvalue = null;
 			try
 			{
-				object p_return_value = null;
 				// The company name is sent as varchar of size 60, unlike the 12 used for tickers.
 				object p = CodeArchitects.VB6Library.VB6Methods.Array6(RuntimeHelpers.GetObjectValue(Helpers.mp("@Company", ADODB.DataTypeEnum.adVarChar, 60, Company)));
 				string p_message = "";
-				p_return_value = this.m_dbh.RunSPReturnRS("Ticker_ListByCompany", ref p, ref p_message);
-				f_returnvalue = ((p_return_value != null) ? ((ADODB.Recordset)p_return_value) : null);
+				f_returnvalue = this.m_dbh.RunSPReturnRS("Ticker_ListByCompany", ref p, ref p_message);
 				Microsoft.VisualBasic.CompilerServices.NewLateBinding.LateCall(RuntimeHelpers.GetObjectValue(CodeArchitects.VB6Library.VB6MtsMethods.GetObjectContext()), null, "SetComplete", new object[0], null, null, null, true);
 			}
 			catch (Exception ex)
@@ -203,11 +197,9 @@ namespace FMStocks_DB
 			ADODB.Recordset f_returnvalue = null;
 			try
 			{
-				object p_return_value = null;
 				object p = CodeArchitects.VB6Library.VB6Methods.Array6(RuntimeHelpers.GetObjectValue(Helpers.mp("@Ticker", ADODB.DataTypeEnum.adVarChar, 12, Ticker)));
 				string p_message = "";
-				p_return_value = this.m_dbh.RunSPReturnRS("Ticker_Fundamentals", ref p, ref p_message);
-				f_returnvalue = ((p_return_value != null) ? ((ADODB.Recordset)p_return_value) : null);
+				f_returnvalue = this.m_dbh.RunSPReturnRS("Ticker_Fundamentals", ref p, ref p_message);
 				Microsoft.VisualBasic.CompilerServices.NewLateBinding.LateCall(RuntimeHelpers.GetObjectValue(CodeArchitects.VB6Library.VB6MtsMethods.GetObjectContext()), null, "SetComplete", new object[0], null, null, null, true);
 			}
 			catch (Exception ex)

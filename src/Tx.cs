@@ -47,12 +47,10 @@ namespace FMStocks_DB
 			ADODB.Recordset recordset = null;
 			try
 			{
-				object p_return_value = null;
 				// TxID is sent as a 4-byte adInteger, matching the C# int.
 				object p = CodeArchitects.VB6Library.VB6Methods.Array6(RuntimeHelpers.GetObjectValue(Helpers.mp("@TxID", ADODB.DataTypeEnum.adInteger, 4, TxID)));
 				string p_message = "";
-				p_return_value = this.m_dbh.RunSPReturnRS("Tx_GetByID", ref p, ref p_message);
-				recordset = ((p_return_value != null) ? ((ADODB.Recordset)p_return_value) : null);
+				recordset = this.m_dbh.RunSPReturnRS("Tx_GetByID", ref p, ref p_message);
 				Microsoft.VisualBasic.CompilerServices.NewLateBinding.LateCall(RuntimeHelpers.GetObjectValue(CodeArchitects.VB6Library.VB6MtsMethods.GetObjectContext()), null, "SetComplete", new object[0], null, null, null, true);
 			}
 			catch (Exception ex)
