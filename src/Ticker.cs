@@ -55,14 +55,11 @@ namespace FMStocks_DB
 			try
 			{
 				
-				// The -1 seed is always overwritten by the call on the next lines. It only matters
-				// if that call throws before assigning.
-				object p_return_value = -1;
 				// The ticker goes in as a varchar of size 12, so values longer than that do not
 				// reach the procedure as given.
 				object p = CodeArchitects.VB6Library.VB6Methods.Array6(RuntimeHelpers.GetObjectValue(Helpers.mp("@Ticker", ADODB.DataTypeEnum.adVarChar, 12, Ticker)));
 				string p_message = "";
-				p_return_value = this.m_dbh.RunSPReturnInteger("Ticker_VerifySymbol", ref p, ref p_message);
+				object p_return_value = this.m_dbh.RunSPReturnInteger("Ticker_VerifySymbol", ref p, ref p_message);
 				// Any nonzero value counts as found. For example, 0 gives false, while 1 or -1
 				// gives true.
 				f_returnvalue = (Conversions.ToInteger(p_return_value) != 0);
@@ -103,10 +100,9 @@ namespace FMStocks_DB
 			try
 			{
 				
-				object p_return_value = -1;
 				object p = CodeArchitects.VB6Library.VB6Methods.Array6(RuntimeHelpers.GetObjectValue(Helpers.mp("@Ticker", ADODB.DataTypeEnum.adVarChar, 12, Ticker)));
 				string p_message = "";
-				p_return_value = this.m_dbh.RunSPReturnInteger("Ticker_GetPrice", ref p, ref p_message);
+				object p_return_value = this.m_dbh.RunSPReturnInteger("Ticker_GetPrice", ref p, ref p_message);
 				// NullsToZero takes its argument by ref, so p_return_value is passed as a
 				// variable, not a literal.
 				f_returnvalue = Conversions.ToDecimal(Helpers.NullsToZero(ref p_return_value));

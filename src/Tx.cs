@@ -78,12 +78,11 @@ namespace FMStocks_DB
 			int result = -1;
 			try
 			{
-				object p_return_value = -1;
 				// The parameters must stay in this order, AccountID, Ticker, Shares, because they
 				// are built as a positional array.
 				object param = CodeArchitects.VB6Library.VB6Methods.Array6(RuntimeHelpers.GetObjectValue(Helpers.mp("@AccountID", ADODB.DataTypeEnum.adInteger, 4, AccountID)), RuntimeHelpers.GetObjectValue(Helpers.mp("@Ticker", ADODB.DataTypeEnum.adVarChar, 12, Ticker)), RuntimeHelpers.GetObjectValue(Helpers.mp("@Shares", ADODB.DataTypeEnum.adInteger, 4, Shares)));
 				string p_message = "";
-				p_return_value = this.m_dbh.RunSPReturnInteger("Tx_AddSellOrder", ref param, ref p_message);
+				object p_return_value = this.m_dbh.RunSPReturnInteger("Tx_AddSellOrder", ref param, ref p_message);
 				// The conversion throws if the result can't be read as an integer, and that path
 				// leads to SetAbort.
 				result = Conversions.ToInteger(p_return_value);
@@ -123,10 +122,9 @@ namespace FMStocks_DB
 			int result = -1;
 			try
 			{
-				object p_return_value = -1;
 				object param = CodeArchitects.VB6Library.VB6Methods.Array6(RuntimeHelpers.GetObjectValue(Helpers.mp("@AccountID", ADODB.DataTypeEnum.adInteger, 4, AccountID)), RuntimeHelpers.GetObjectValue(Helpers.mp("@Ticker", ADODB.DataTypeEnum.adVarChar, 12, Ticker)), RuntimeHelpers.GetObjectValue(Helpers.mp("@Shares", ADODB.DataTypeEnum.adInteger, 4, Shares)));
 				string p_message = "";
-				p_return_value = this.m_dbh.RunSPReturnInteger("Tx_AddBuyOrder", ref param, ref p_message);
+				object p_return_value = this.m_dbh.RunSPReturnInteger("Tx_AddBuyOrder", ref param, ref p_message);
 				result = Conversions.ToInteger(p_return_value);
 				Microsoft.VisualBasic.CompilerServices.NewLateBinding.LateCall(RuntimeHelpers.GetObjectValue(CodeArchitects.VB6Library.VB6MtsMethods.GetObjectContext()), null, "SetComplete", new object[0], null, null, null, true);
 			}
