@@ -94,16 +94,14 @@ namespace FMStocks_DB
 				Microsoft.VisualBasic.CompilerServices.NewLateBinding.LateCall(RuntimeHelpers.GetObjectValue(CodeArchitects.VB6Library.VB6MtsMethods.GetObjectContext()), null, "SetAbort", new object[0], null, null, null, true);
 				string p_source = m_modName;
 				// For example, AddSellOrder(12,MSFT,100) is the method text that gets reported.
-				string p_source_method = string.Concat(new string[]
-				{
+				string p_source_method = string.Concat(
 					"AddSellOrder(",
 					Conversions.ToString(AccountID),
 					",",
 					Ticker,
 					",",
 					Conversions.ToString(Shares),
-					")"
-				});
+					")");
 				string p_message = "";
 				int p_error_number = 0;
 				bool p_log_error = false;
@@ -133,16 +131,14 @@ namespace FMStocks_DB
 				Microsoft.VisualBasic.CompilerServices.ProjectData.SetProjectError(ex);
 				Microsoft.VisualBasic.CompilerServices.NewLateBinding.LateCall(RuntimeHelpers.GetObjectValue(CodeArchitects.VB6Library.VB6MtsMethods.GetObjectContext()), null, "SetAbort", new object[0], null, null, null, true);
 				string p_source = m_modName;
-				string p_source_method = string.Concat(new string[]
-				{
+				string p_source_method = string.Concat(
 					"AddBuyOrder(",
 					Conversions.ToString(AccountID),
 					",",
 					Ticker,
 					",",
 					Conversions.ToString(Shares),
-					")"
-				});
+					")");
 				string p_message = "";
 				int p_error_number = 0;
 				bool p_log_error = false;

@@ -56,14 +56,12 @@ namespace FMStocks_DB
 				Microsoft.VisualBasic.CompilerServices.ProjectData.SetProjectError(ex);
 				Microsoft.VisualBasic.CompilerServices.NewLateBinding.LateCall(RuntimeHelpers.GetObjectValue(CodeArchitects.VB6Library.VB6MtsMethods.GetObjectContext()), null, "SetAbort", new object[0], null, null, null, true);
 				string p_source = m_modName;
-				string p_source_method = string.Concat(new string[]
-				{
+				string p_source_method = string.Concat(
 					"SetTxType(",
 					Conversions.ToString(TxID),
 					",",
 					Conversions.ToString(TxTypeId),
-					")"
-				});
+					")");
 				string p_message = "";
 				int p_error_number = 0;
 				bool p_log_error = false;
