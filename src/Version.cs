@@ -27,13 +27,13 @@ namespace FMStocks_DB
 		public string ConnectionString()
 		{
 			Microsoft.VisualBasic.CompilerServices.ProjectData.ClearProjectError();
-			string temp = "";
+			string connectionString = "";
 			try
 			{
 				// Creates its own helper per call, because this class keeps no m_dbh field.
-				FMStocks_DB.DBHelper obj = ((FMStocks_DB.DBHelper)CodeArchitects.VB6Library.VB6Methods.CreateObject6("FMStocks_db.DBHelper", ""));
-				temp = obj.GetConnectionString();
-				obj = null;
+				FMStocks_DB.DBHelper dbh = ((FMStocks_DB.DBHelper)CodeArchitects.VB6Library.VB6Methods.CreateObject6("FMStocks_db.DBHelper", ""));
+				connectionString = dbh.GetConnectionString();
+				dbh = null;
 			}
 			catch (Exception ex)
 			{
@@ -46,7 +46,7 @@ namespace FMStocks_DB
 				Helpers.RaiseError(p_source, p_source_method, p_message, p_error_number, ref p_log_error);
 				Microsoft.VisualBasic.CompilerServices.ProjectData.ClearProjectError();
 			}
-			return temp;
+			return connectionString;
 		}
 
 		public string GetVersionNumber()
