@@ -31,7 +31,7 @@ namespace FMStocks_DB
 			try
 			{
 				// Creates its own helper per call, because this class keeps no m_dbh field.
-				FMStocks_DB.DBHelper dbh = ((FMStocks_DB.DBHelper)CodeArchitects.VB6Library.VB6Methods.CreateObject6("FMStocks_db.DBHelper", ""));
+				FMStocks_DB.DBHelper dbh = ((FMStocks_DB.DBHelper)CodeArchitects.VB6Library.VB6Methods.CreateObject6("FMStocks_DB.DBHelper", ""));
 				connectionString = dbh.GetConnectionString();
 				dbh = null;
 			}
