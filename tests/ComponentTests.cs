@@ -8,7 +8,7 @@ namespace FMStocks_DB.Tests
 	/// Each test creates the components as a caller does and runs them against the stocks
 	/// database that db/stocks.sql loads.
 	/// </summary>
-	public class JobTests
+	public class ComponentTests
 	{
 		[Fact]
 		public void VerifySymbol_ListedTicker_IsTrue()
